@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DelSaveButton : MonoBehaviour {
+	
+	void OnClick () {
+		GameObject.FindGameObjectWithTag("SceneController").GetComponent<SceneController>().EraseData();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GraphicBlock : MonoBehaviour {
+	
+	public int m_size;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LinkButton : MonoBehaviour {
+	
+	public string m_url;
+	
+	void OnClick () {
+		Application.OpenURL(m_url);
+	}
+}

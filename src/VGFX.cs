@@ -1,0 +1,126 @@
+using UnityEngine;
+
+public class VGFX : MonoBehaviour 
+{
+    public enum FX
+    {
+        Blur,
+        Circle,
+        Scale
+    }
+
+    public FX                   m_fx;
+    public float                m_duration;
+
+    /// <summary>
+    /// A non-null callback marks the effect as running; without one Update does nothing.
+    /// </summary>
+    private Hud.vCallback       m_callback;
+    /// <summary>
+    /// Holds time elapsed since Activate, counting up from zero.
+    /// </summary>
+    private float               m_remainingTime;
+
+    private VWidget             m_widget;
+
+    public AnimationCurve       m_scaleCurve;
+
+    private Vector2             m_originalScale;
+
+    private float               data1;
+    private float               data2;
+    private float               data3;
+
+    private bool                m_initialized;
+
+    void Awake()
+    {
+        m_widget = GetComponent<VWidget>();
+
+        switch( m_fx )
+        {
+            case FX.Blur:
+                m_widget.alpha = 0.0f;
+                break;
+            case FX.Circle:
+                // Full size kept in data1 and data2 so Deactivate can restore it.
+                data1 = m_widget.screenLocation.width;
+                data2 = m_widget.screenLocation.height;
+                m_widget.alpha = 0.0f;
+                break;
+            case FX.Scale:
+                 m_widget.SetScale( m_scaleCurve.Evaluate( 0.0f ) );
+                break;
+        }
+
+        m_initialized = true;
+    }
+
+    void Update()
+    {
+        if( !m_initialized ) return;
+        if( m_callback == null ) return;
+
+        // Once elapsed time passes m_duration the widget is reset and the callback fires once.
+        if( m_remainingTime > m_duration )
+        {
+            Deactivate();
+            return;
+        }
+
+        switch( m_fx )
+        {
+            case FX.Blur:
+                // Fades from alpha 1 to 0, e.g. 0.5 halfway.
+                m_widget.alpha = 1.0f - ( m_remainingTime / m_duration );
+                break;
+            case FX.Circle:
+                // Grows from zero to full size while alpha rises and falls, peaking at 1 halfway.
+                m_widget.screenLocation.width  = Mathf.Lerp( 0.0f, data1, m_remainingTime / m_duration );
+                m_widget.screenLocation.height = Mathf.Lerp( 0.0f, data2, m_remainingTime / m_duration );
+                
+                m_widget.alpha = Mathf.Sin( Mathf.PI * m_remainingTime / m_duration );
+                break;
+            case FX.Scale:
+                print( "SCALEEEEEEEEEEEEEEEEE" );
+                m_widget.SetScale( 10.0f );
+                break;
+        }
+
+        m_remainingTime += Time.deltaTime;
+    }
+
+    public void Activate( Hud.vCallback callback )
+    {
+        if( !m_initialized ) return; 
+        
+        // A null callback becomes Dummy so the effect still runs and Deactivate has something to
+        // call.
+        m_callback = ( callback == null ) ? Dummy : callback;
+        m_remainingTime = 0.0f;
+    }
+
+    void Deactivate()
+    {
+        switch( m_fx )
+        {
+            case FX.Blur:
+                m_widget.alpha = 0.0f;
+                break;
+            case FX.Circle:
+                m_widget.screenLocation.width = data1;
+                m_widget.screenLocation.height = data2;
+                m_widget.alpha = 0.0f;
+                break;
+            case FX.Scale:
+                 m_widget.SetScale( m_scaleCurve.Evaluate( 0.0f ) );
+                break;
+        }
+
+        // The callback is cleared after it runs, so an Activate made from inside it is undone.
+        m_callback();
+        m_callback = null;
+    }
+
+    void Dummy(){}
+}
