@@ -90,7 +90,7 @@ public class VGFX : MonoBehaviour
         m_remainingTime += Time.deltaTime;
     }
 
-    public void Activate( Hud.vCallback callback )
+    public void Activate( Hud.vCallback callback = null )
     {
         if( !m_initialized ) return; 
         

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DialogController : MonoBehaviour {
+	
+	public Texture2D[] m_characterPictures;
+}
