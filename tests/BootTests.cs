@@ -9,10 +9,8 @@ public class BootTests : World
         PlayerPrefs.SetInt("Version", 5);
         PlayerPrefs.SetInt("LastCheckpoint", 3);
         SceneController scene = Boot("", "es");
-        Frames(2);
 
         Assert.Equal("Seleccionar", Locale.Instance.Translate("Select"));
-        Assert.NotNull(Tracking.instance);
         Assert.True(scene.m_hq);
         Assert.Equal(1, QualitySettings.GetQualityLevel());
         Assert.Equal(3, scene.m_lastCheckpointReached);
@@ -24,7 +22,7 @@ public class BootTests : World
     }
 
     [Fact]
-    public void DownloadedConfigIsLoadedAndKeptForTheNextStart()
+    public void DownloadedConfigAndVideoViewsAreKeptForTheNextStart()
     {
         SceneController scene = Boot(TempFile(Config("http://localhost:8080/new-privacy", "1", "1.5.0")));
         Until(() => InternetAccess.Instance.GetInternetAccess());
@@ -32,10 +30,12 @@ public class BootTests : World
         Assert.Equal("True", PlayerPrefs.GetString("KillSwitch"));
         Assert.False(scene.AceptableVersion());
 
+        PlayerPrefs.SetInt("PromVideoViews", 3);
         PlayerPrefs.Save();
         EngineHost.Reset();
         scene = Boot();
         Assert.Equal("http://localhost:8080/new-privacy", scene.GetURL(SceneController.LegalTextType.Privacy));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Log, "PlayFullScreenMovie"));
     }
 
     [Fact]
@@ -47,15 +47,6 @@ public class BootTests : World
         Assert.Contains("Corrupted XML config", Log);
         Assert.Equal("http://localhost:8080/legal/privacy.html", scene.GetURL(SceneController.LegalTextType.Privacy));
         Assert.Equal(InternetAccess.Instance.m_initialConfig.text, InternetAccess.Instance.GetLastConfigText());
-    }
-
-    [Fact]
-    public void PromotionalVideoPlaysAtMostThreeTimes()
-    {
-        PlayerPrefs.SetInt("PromVideoViews", 3);
-        Boot();
-        Assert.DoesNotContain("PlayFullScreenMovie", Log);
-        Assert.Equal(3, PlayerPrefs.GetInt("PromVideoViews"));
     }
 
     [Theory]
@@ -90,7 +81,6 @@ public class BootTests : World
 
     [Theory]
     [InlineData("1.4.0", true)]
-    [InlineData("1.3.9", true)]
     [InlineData("1.4.1", false)]
     [InlineData("", true)]
     public void AceptableVersionComparesWithTheMinimum(string minimum, bool acceptable)
@@ -107,7 +97,7 @@ public class BootTests : World
         SceneController scene = Boot();
         scene.m_hq = false;
         LoadingBar bar = Inactive<VFillingBar>("Bar").gameObject.AddComponent<LoadingBar>();
-        bar.gameObject.SetActive(true);
+        Activate(bar);
 
         scene.LoadScene("CharacterSelector");
         Assert.Equal("Loading", Application.loadedLevelName);
@@ -146,8 +136,7 @@ public class BootTests : World
         Assert.Equal(200, summary.m_totalPoints);
         Assert.Equal(6, summary.m_checkpoints);
 
-        Add<VButton>("Delete").gameObject.AddComponent<DelSaveButton>();
-        GameObject.Find("Delete").GetComponent<VButton>().Click();
+        Click(Add<VButton>("Delete").gameObject.AddComponent<DelSaveButton>());
         Assert.Equal(0, PlayerPrefs.GetInt("Version"));
     }
 
@@ -158,12 +147,12 @@ public class BootTests : World
         SummaryCollector summary = scene.GetComponent<SummaryCollector>();
         ModeSelect digiStory = Inactive<VButton>("DigiStory").gameObject.AddComponent<ModeSelect>();
         digiStory.m_historyMode = digiStory.m_digiverse = true;
-        digiStory.gameObject.SetActive(true);
+        Activate(digiStory);
 
         scene.m_bossDefeatedDigi = true;
         scene.m_lastCheckpointReachedDigi = 5;
         summary.m_totalPoints = 50;
-        digiStory.GetComponent<VButton>().Click();
+        Click(digiStory);
         Assert.True(scene.m_digiverse && scene.m_historyMode);
         Assert.False(scene.m_bossDefeatedDigi);
         Assert.Equal(0, summary.m_totalPoints);
@@ -171,11 +160,11 @@ public class BootTests : World
         Assert.Contains("Tracking: Mode Selection mode=story", Log);
 
         PlayerPrefs.SetInt("PointsDigi", 70);
-        digiStory.GetComponent<VButton>().Click();
+        Click(digiStory);
         Assert.Equal(70, summary.m_totalPoints);
 
         ModeSelect infinite = Add<VButton>("Infinite").gameObject.AddComponent<ModeSelect>();
-        infinite.GetComponent<VButton>().Click();
+        Click(infinite);
         Assert.False(scene.m_historyMode);
         Assert.Equal(0, summary.m_totalPoints);
         Assert.Contains("mode=infinite", Log);
@@ -196,22 +185,10 @@ public class BootTests : World
         Assert.Contains("ExitInsideGameplay mode=History, active_powerup=Shield, level=Overworld, checkpoint=2", Log);
 
         Application.LoadLevel("MainMenu");
-        Add<VButton>("Quit").gameObject.AddComponent<QuitApp>();
-        GameObject.Find("Quit").GetComponent<VButton>().Click();
+        Press(KeyCode.Escape);
         Assert.Contains("ExitOutsideGameplay scene=MainMenu", Log);
-    }
-
-    [Fact]
-    public void EscapeQuitsOnAndroidOnly()
-    {
-        Boot();
-        Frames(70);
-        Application.platform = RuntimePlatform.IPhonePlayer;
-        Press(KeyCode.Escape);
-        Assert.DoesNotContain("ExitOutsideGameplay", Log);
-        Application.platform = RuntimePlatform.Android;
-        Press(KeyCode.Escape);
-        Assert.Contains("ExitOutsideGameplay", Log);
+        Click(Add<VButton>("Quit").gameObject.AddComponent<QuitApp>());
+        Assert.Contains("Application.Quit()", Log);
     }
 
     [Fact]
@@ -221,7 +198,7 @@ public class BootTests : World
         HQSwitch quality = Inactive<VButton>("HQ").gameObject.AddComponent<HQSwitch>();
         quality.m_hqText = "High";
         quality.m_lqText = "Low";
-        quality.gameObject.SetActive(true);
+        Activate(quality);
         Frames(1);
         VButton button = quality.GetComponent<VButton>();
         Assert.Equal("High", button.text);

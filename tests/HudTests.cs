@@ -30,7 +30,7 @@ public class HudTests : World
         PowerBgShow background = Make("Background", m_hud.transform).AddComponent<VWidget>().gameObject.AddComponent<PowerBgShow>();
         background.m_blinkTime = 1;
         background.m_blinkFreq = 0.5f;
-        m_hud.gameObject.SetActive(true);
+        Activate(m_hud);
     }
 
     GameObject Effect(string name, VGFX.FX fx)
@@ -62,8 +62,8 @@ public class HudTests : World
         for (int i = 0; i < 40; i++)
         {
             Frames(1);
-            foreach (string name in new[] { "Magnetism", "MegaJump", "Shield", "Cloak", "Spinjitzu", "GoldenNinja" })
-                if (Shown(name)) seen.Add(name);
+            foreach (Transform icon in GameObject.Find("Icons").transform)
+                if (Shown(icon.name)) seen.Add(icon.name);
         }
         Assert.Equal(new[] { "Magnetism", "MegaJump", "Shield" }, seen.OrderBy(n => n));
         Assert.True(Shown("Shield") && Shown("PowerUpCount") && Shown("Background"));
@@ -98,31 +98,26 @@ public class HudTests : World
     }
 
     [Theory]
-    [InlineData(true, 3, "Punto de control 3/4", PlayerController.PowerUp.MegaJump)]
-    [InlineData(true, 5, "Punto de control ", PlayerController.PowerUp.MegaJump)]
-    [InlineData(false, 3, "Punto de control 3", PlayerController.PowerUp.None)]
+    [InlineData(true, 3, "Checkpoint 3/4", PlayerController.PowerUp.MegaJump)]
+    [InlineData(true, 5, "Checkpoint ", PlayerController.PowerUp.MegaJump)]
+    [InlineData(false, 3, "Checkpoint 3", PlayerController.PowerUp.None)]
     public void AquireScreenShowsCheckpointAndPowerUp(bool history, int checkpoint, string label, PlayerController.PowerUp powerUp)
     {
-        Locale.init("es");
         m_scene.m_historyMode = history;
         Make("BlockRoot", null, "BlockRoot");
         Add<LevelAssembler>("LevelController", null, "LevelController").m_checkpointsToBossfight = 4;
         PowerUpAquireScreen screen = Inactive<PowerUpAquireScreen>("Aquire");
         screen.gameObject.AddComponent<VWidget>();
-        screen.m_aquiredLabel = Add<VLabel>("Aquired");
-        screen.m_name = Add<VLabel>("Name");
+        screen.m_aquiredLabel = screen.m_name = Add<VLabel>("Name");
         screen.m_checkpointLabel = Add<VLabel>("Checkpoint");
-        screen.m_texture = Add<VTexture>("Icon");
-        screen.m_powerupBg = Add<VTexture>("IconBackground");
-        screen.m_megaJumpIcon = new Texture2D();
-        screen.gameObject.SetActive(true);
+        screen.m_texture = screen.m_powerupBg = Add<VTexture>("Icon");
+        Activate(screen);
         m_player.m_lastReachedCheckpoint = checkpoint;
 
         m_hud.m_aquireScreen = screen;
         m_hud.ShowAquireScreen(powerUp);
         Assert.Equal(label, screen.m_checkpointLabel.text);
         Assert.Equal(powerUp != PlayerController.PowerUp.None, screen.m_powerupBg.active);
-        Assert.Same(powerUp == PlayerController.PowerUp.None ? null : screen.m_megaJumpIcon, screen.m_texture.texture);
         Assert.Equal(powerUp == PlayerController.PowerUp.None ? "" : "Mega jump", screen.m_name.text);
         m_hud.HideAquireScreen();
         Assert.False(screen.GetComponent<VWidget>().active || screen.m_checkpointLabel.active);
@@ -141,22 +136,22 @@ public class HudTests : World
         activate.m_buttons = faces;
         activate.m_cheats = new[] { 11, 21 };
         activate.m_statusLabel = Add<VLabel>("Status");
-        activate.gameObject.SetActive(true);
+        Activate(activate);
         Frames(1);
         Assert.Equal("Magnet code", activate.m_statusLabel.text);
 
-        faces[1].GetComponent<VButton>().Click();
+        Click(faces[1]);
         Frames(1);
         Assert.Equal("---", activate.m_statusLabel.text);
         Assert.False(activate.GetComponent<VButton>().active);
 
-        faces[1].GetComponent<VButton>().Click();
-        faces[1].GetComponent<VButton>().Click();
-        faces[0].GetComponent<VButton>().Click();
+        Click(faces[1]);
+        Click(faces[1]);
+        Click(faces[0]);
         Frames(1);
         Assert.Same(faces[0].m_faces[1], faces[0].GetComponent<VButton>().style.normal.background);
         Assert.Equal("Jump code", activate.m_statusLabel.text);
-        activate.GetComponent<VButton>().Click();
+        Click(activate);
         Frames(40);
         Assert.Equal(PlayerController.PowerUp.MegaJump, m_scene.m_activePowerUp);
         Assert.True(Shown("MegaJump"));

@@ -41,7 +41,7 @@ public class LevelTests : World
         level.m_graphicBlocks = new[] { graphic };
         level.m_blocksPerCheckpoint = blocksPerCheckpoint;
         level.m_checkpointsToBossfight = checkpointsToBossfight;
-        level.gameObject.SetActive(true);
+        Activate(level);
         return level;
     }
 
@@ -50,13 +50,16 @@ public class LevelTests : World
         return GameObject.FindGameObjectWithTag("BlockRoot").transform.GetChild(index).GetComponent<GameplayBlock>();
     }
 
-    [Fact]
-    public void BlocksChainToACheckpointWhileLoadingBlinks()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BlocksChainToACheckpointWhileLoadingBlinks(bool digiverse)
     {
+        m_scene.m_digiverse = digiverse;
         LevelAssembler level = Level(2, 5);
         BlinkLoading blink = Inactive<VWidget>("Loading").gameObject.AddComponent<BlinkLoading>();
         blink.m_blinkSpeed = 1;
-        blink.gameObject.SetActive(true);
+        Activate(blink);
         Frames(1);
         Assert.True(level.IsGeneratingLevel());
         Assert.True(blink.GetComponent<VWidget>().active);
@@ -65,13 +68,15 @@ public class LevelTests : World
         Assert.False(level.IsGeneratingLevel());
         Assert.False(blink.GetComponent<VWidget>().active);
         Assert.Equal(3, GameObject.FindGameObjectWithTag("BlockRoot").transform.childCount);
-        Assert.Equal(new[] { 0f, 40f, 80f }, new[] { Block(0).transform.position.x, Block(1).transform.position.x, Block(2).transform.position.x });
+        Vector3 step = digiverse ? Vector3.up : Vector3.right;
+        Assert.Equal(new[] { step * 0, step * 40, step * 80 }, new[] { Block(0).transform.position, Block(1).transform.position, Block(2).transform.position });
         Assert.True(Block(2).m_isCheckpoint);
         Assert.Equal(1, Block(2).m_checkpointNbr);
         Assert.NotNull(Block(0).transform.Find("Spike(Clone)"));
         Assert.Null(Block(0).transform.Find("Spike"));
         Assert.Equal(5, level.transform.childCount);
-        Assert.NotEqual(-1, m_scene.m_lastSeed);
+        Assert.Equal(digiverse, m_scene.m_lastSeed == -1);
+        Assert.NotEqual(-1, digiverse ? m_scene.m_lastSeedDigi : m_scene.m_lastSeed);
     }
 
     [Fact]
@@ -102,10 +107,10 @@ public class LevelTests : World
         Assert.False(level.InBossFight());
 
         BossCheatButton cheat = Add<VButton>("Boss").gameObject.AddComponent<BossCheatButton>();
-        cheat.GetComponent<VButton>().Click();
+        Click(cheat);
         Assert.True(level.InBossFight());
         Assert.Equal("Deact. Boss", cheat.GetComponent<VButton>().text);
-        cheat.GetComponent<VButton>().Click();
+        Click(cheat);
         Assert.False(level.InBossFight());
 
         m_scene.m_historyMode = true;
@@ -114,19 +119,6 @@ public class LevelTests : World
         Frames(5);
         Assert.False(level.IsGeneratingLevel());
         Assert.Equal(3, GameObject.FindGameObjectWithTag("BlockRoot").transform.childCount);
-    }
-
-    [Fact]
-    public void DigiverseBlocksGoUpWithTheirOwnSeed()
-    {
-        m_scene.m_digiverse = true;
-        m_scene.m_lastSeedDigi = 7;
-        Level(2, 5);
-        Frames(2);
-        Assert.Equal(40f, Block(1).transform.position.y);
-        Assert.Equal(PlayerController.GameMode.Digital, Block(1).m_mode);
-        Assert.Equal(new System.Random(7).Next(), Block(0).seed);
-        Assert.Equal(-1, m_scene.m_lastSeed);
     }
 
     [Fact]

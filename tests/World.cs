@@ -17,7 +17,6 @@ public abstract class World : IDisposable
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
         Console.SetOut(m_log);
-        QualitySettings.names = new[] { "ANDROID_LOW", "ANDROID_HIGH" };
         Application.platform = RuntimePlatform.Android;
         SystemInfo.systemMemorySize = 1024;
         SystemInfo.deviceModel = "Test Phone";
@@ -32,18 +31,9 @@ public abstract class World : IDisposable
     // The SceneController object, joined as the example joins it.
     protected static SceneController Boot(string configUrl = "", string forceLang = "")
     {
-        GameObject root = Make("SceneController", null, "SceneController");
-        root.SetActive(false);
-        root.AddComponent<SummaryCollector>();
-        root.AddComponent<AudioSource>();
-        root.AddComponent<MusicController>();
-        InternetAccess internet = root.AddComponent<InternetAccess>();
-        internet.m_configURL = configUrl;
-        internet.m_initialConfig = (TextAsset)Resources.Load("Config");
-        SceneController scene = root.AddComponent<SceneController>();
-        scene.m_androidLowDevices = (TextAsset)Resources.Load("AndroidLowDevices");
+        SceneController scene = FirstScene.Build(configUrl);
         scene.m_forceLang = forceLang;
-        root.SetActive(true);
+        scene.gameObject.SetActive(true);
         return scene;
     }
 
@@ -61,6 +51,20 @@ public abstract class World : IDisposable
         made.SetActive(false);
         return made.AddComponent<T>();
     }
+
+    // Activating their objects awakes them.
+    protected static void Activate(params Component[] components)
+    {
+        foreach (Component c in components) c.gameObject.SetActive(true);
+    }
+
+    // A button's script, inactive until its fields are set.
+    protected static T Button<T>(string name) where T : MonoBehaviour, new()
+    {
+        return Inactive<VButton>(name).gameObject.AddComponent<T>();
+    }
+
+    protected static void Click(Component button) { button.GetComponent<VButton>().Click(); }
 
     protected static T Add<T>(string name, Transform parent = null, string tag = "Untagged") where T : Component, new()
     {
