@@ -81,11 +81,13 @@ public class MenuTests : World
     static VButton ButtonOf(Component window) { return window.transform.GetChild(0).GetComponent<VButton>(); }
 
     [Theory]
-    [InlineData("9.0.0", "False", true, false)]
-    [InlineData("9.0.0", "True", false, true)]
-    [InlineData("1.0.0", "False", false, false)]
-    public void VersionAndKillWindowsFollowTheConfig(string minimum, string killSwitch, bool oldShown, bool killShown)
+    [InlineData("9.0.0", "False", false, true, false)]
+    [InlineData("9.0.0", "True", false, false, true)]
+    [InlineData("1.0.0", "False", false, false, false)]
+    [InlineData("9.0.0", "True", true, false, false)]
+    public void VersionAndKillWindowsFollowTheConfig(string minimum, string killSwitch, bool web, bool oldShown, bool killShown)
     {
+        Application.platform = web ? RuntimePlatform.OSXWebPlayer : RuntimePlatform.Android;
         PlayerPrefs.SetString("MinimumVersion", minimum);
         PlayerPrefs.SetString("KillSwitch", killSwitch);
         PlayerPrefs.SetString("Warning", "Heads up");
@@ -101,7 +103,7 @@ public class MenuTests : World
         Frames(2);
         Assert.Equal(oldShown, old.GetComponent<VWidget>().active && old.GetComponent<VWidget>().visible && !ButtonOf(old).greyed);
         Assert.Equal(killShown, kill.GetComponent<VWidget>().active && !ButtonOf(kill).greyed);
-        Assert.Equal("Heads up", old.m_Tittle.text);
+        Assert.Equal(web ? "" : "Heads up", old.m_Tittle.text);
         Assert.False(old.enabled || kill.enabled);
     }
 
@@ -109,7 +111,10 @@ public class MenuTests : World
     public void WindowsGreyTheOthersAndButtonsOpenThem()
     {
         Window first = WindowWith<Window>("First", true), second = WindowWith<Window>("Second");
+        first.m_alwaysDirty = true;
         Activate(first, second);
+        Frames(1);
+        Assert.True(first.GetComponent<VWidget>().dirty && !second.GetComponent<VWidget>().dirty);
         Assert.False(ButtonOf(first).greyed);
         Assert.True(ButtonOf(second).greyed);
 
@@ -174,6 +179,7 @@ public class MenuTests : World
         button.m_closeWindow = from;
         button.m_openWindow = to;
         Activate(button);
+        Frames(130);
         Input.SetMouseButton(0, true);
         Frames(60);
         Click(button);

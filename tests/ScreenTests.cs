@@ -151,13 +151,12 @@ public class ScreenTests : World
 
         Application.platform = RuntimePlatform.OSXWebPlayer;
         PlatformVisible platform = Button<PlatformVisible>("Platform");
-        platform.m_platforms = new[] { RuntimePlatform.Android, RuntimePlatform.OSXWebPlayer };
+        platform.m_platforms = new[] { RuntimePlatform.Android };
         WebVisible web = Button<WebVisible>("Web");
         AndroidVisible android = Button<AndroidVisible>("Android");
+        android.m_visibleOnAndroid = true;
         Activate(platform, web, android);
-        Assert.True(platform.GetComponent<VWidget>().active);
-        Assert.False(web.GetComponent<VWidget>().active);
-        Assert.True(android.GetComponent<VWidget>().active);
+        Assert.False(platform.GetComponent<VWidget>().active || web.GetComponent<VWidget>().active || android.GetComponent<VWidget>().active);
     }
 
     [Fact]
