@@ -59,13 +59,12 @@ public class MenuTests : World
         Assert.Null(cookiesText);
         Assert.Contains("While legal text", Log);
 
-        System.IO.File.WriteAllText(System.AppContext.BaseDirectory + "Resources/TestTermsen.txt", "Terms");
         Locale.init("es");
         TermsText terms = Inactive<VLabel>("Terms").gameObject.AddComponent<TermsText>();
-        terms.m_baseName = "TestTerms";
+        terms.m_baseName = "Terms";
         Activate(terms);
         Frames(1);
-        Assert.Equal("Terms", terms.GetComponent<VLabel>().text);
+        Assert.Equal("Terms of use: placeholder text.", terms.GetComponent<VLabel>().text);
     }
 
     static T WindowWith<T>(string name, bool beginActive = false) where T : MonoBehaviour, new()
