@@ -21,6 +21,7 @@ public class OpenWindow : MonoBehaviour
             m_closeWindow.GetComponent<VWidget>().active = false;
         }
 
-		m_openWindow.GetComponent<VWidget>().SetDirty();
+		if( m_openWindow )
+			m_openWindow.GetComponent<VWidget>().SetDirty();
 	}
 }

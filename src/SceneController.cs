@@ -462,16 +462,14 @@ public class SceneController : MonoBehaviour {
         string bundle = BUNDLE_VERSION;
         string minimumVersion = PlayerPrefs.GetString("MinimumVersion", bundle);
 
-        bundle = bundle.Replace(".", "");
-        minimumVersion = minimumVersion.Replace(".", "");
-
-        int intBundle = 0;
-        int intMinimumVersion = 0;
+        Version versionBundle = null;
+        Version versionMinimum = null;
         
-        int.TryParse(bundle, out intBundle);
-        int.TryParse(minimumVersion, out intMinimumVersion);
+        Version.TryParse(bundle, out versionBundle);
+        Version.TryParse(minimumVersion, out versionMinimum);
 
-        return (intBundle >= intMinimumVersion);
+        // An unreadable minimum stays null, which ranks below any version.
+        return (versionBundle >= versionMinimum);
     }
 
     public IEnumerator GetLegalText(LegalTextType type, TextReadyCallback callback)
@@ -524,7 +522,7 @@ public class SceneController : MonoBehaviour {
 
         Dictionary<string, string> param = new Dictionary<string, string>();
 
-        if (Application.loadedLevelName == "Gameplay" || Application.loadedLevelName == "GameplayDigiverso")
+        if (Application.loadedLevelName.StartsWith("Gameplay"))
         {
             param.Add("mode", m_historyMode ? "History" : "Infinite");
 

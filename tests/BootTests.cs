@@ -82,6 +82,7 @@ public class BootTests : World
     [Theory]
     [InlineData("1.4.0", true)]
     [InlineData("1.4.1", false)]
+    [InlineData("1.3.10", true)]
     [InlineData("", true)]
     public void AceptableVersionComparesWithTheMinimum(string minimum, bool acceptable)
     {
