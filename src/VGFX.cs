@@ -19,7 +19,7 @@ public class VGFX : MonoBehaviour
     /// <summary>
     /// Holds time elapsed since Activate, counting up from zero.
     /// </summary>
-    private float               m_remainingTime;
+    private float               m_elapsedTime;
 
     private VWidget             m_widget;
 
@@ -27,8 +27,8 @@ public class VGFX : MonoBehaviour
 
     private Vector2             m_originalScale;
 
-    private float               data1;
-    private float               data2;
+    private float               m_fullWidth;
+    private float               m_fullHeight;
     private float               data3;
 
     private bool                m_initialized;
@@ -43,9 +43,9 @@ public class VGFX : MonoBehaviour
                 m_widget.alpha = 0.0f;
                 break;
             case FX.Circle:
-                // Full size kept in data1 and data2 so Deactivate can restore it.
-                data1 = m_widget.screenLocation.width;
-                data2 = m_widget.screenLocation.height;
+                // Full size kept so Deactivate can restore it.
+                m_fullWidth = m_widget.screenLocation.width;
+                m_fullHeight = m_widget.screenLocation.height;
                 m_widget.alpha = 0.0f;
                 break;
             case FX.Scale:
@@ -62,7 +62,7 @@ public class VGFX : MonoBehaviour
         if( m_callback == null ) return;
 
         // Once elapsed time passes m_duration the widget is reset and the callback fires once.
-        if( m_remainingTime > m_duration )
+        if( m_elapsedTime > m_duration )
         {
             Deactivate();
             return;
@@ -72,14 +72,14 @@ public class VGFX : MonoBehaviour
         {
             case FX.Blur:
                 // Fades from alpha 1 to 0, e.g. 0.5 halfway.
-                m_widget.alpha = 1.0f - ( m_remainingTime / m_duration );
+                m_widget.alpha = 1.0f - ( m_elapsedTime / m_duration );
                 break;
             case FX.Circle:
                 // Grows from zero to full size while alpha rises and falls, peaking at 1 halfway.
-                m_widget.screenLocation.width  = Mathf.Lerp( 0.0f, data1, m_remainingTime / m_duration );
-                m_widget.screenLocation.height = Mathf.Lerp( 0.0f, data2, m_remainingTime / m_duration );
+                m_widget.screenLocation.width  = Mathf.Lerp( 0.0f, m_fullWidth, m_elapsedTime / m_duration );
+                m_widget.screenLocation.height = Mathf.Lerp( 0.0f, m_fullHeight, m_elapsedTime / m_duration );
                 
-                m_widget.alpha = Mathf.Sin( Mathf.PI * m_remainingTime / m_duration );
+                m_widget.alpha = Mathf.Sin( Mathf.PI * m_elapsedTime / m_duration );
                 break;
             case FX.Scale:
                 print( "SCALEEEEEEEEEEEEEEEEE" );
@@ -87,7 +87,7 @@ public class VGFX : MonoBehaviour
                 break;
         }
 
-        m_remainingTime += Time.deltaTime;
+        m_elapsedTime += Time.deltaTime;
     }
 
     public void Activate( Hud.vCallback callback = null )
@@ -97,7 +97,7 @@ public class VGFX : MonoBehaviour
         // A null callback becomes Dummy so the effect still runs and Deactivate has something to
         // call.
         m_callback = ( callback == null ) ? Dummy : callback;
-        m_remainingTime = 0.0f;
+        m_elapsedTime = 0.0f;
     }
 
     void Deactivate()
@@ -108,8 +108,8 @@ public class VGFX : MonoBehaviour
                 m_widget.alpha = 0.0f;
                 break;
             case FX.Circle:
-                m_widget.screenLocation.width = data1;
-                m_widget.screenLocation.height = data2;
+                m_widget.screenLocation.width = m_fullWidth;
+                m_widget.screenLocation.height = m_fullHeight;
                 m_widget.alpha = 0.0f;
                 break;
             case FX.Scale:
