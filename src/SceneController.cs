@@ -459,13 +459,12 @@ public class SceneController : MonoBehaviour {
 
     public bool AceptableVersion()
     {
-        string bundle = BUNDLE_VERSION;
-        string minimumVersion = PlayerPrefs.GetString("MinimumVersion", bundle);
+        string minimumVersion = PlayerPrefs.GetString("MinimumVersion", BUNDLE_VERSION);
 
         Version versionBundle = null;
         Version versionMinimum = null;
         
-        Version.TryParse(bundle, out versionBundle);
+        Version.TryParse(BUNDLE_VERSION, out versionBundle);
         Version.TryParse(minimumVersion, out versionMinimum);
 
         // An unreadable minimum stays null, which ranks below any version.
@@ -577,7 +576,7 @@ public class SceneController : MonoBehaviour {
         }
 
         // Uses less than 750000 screen pixels - Determines low mid power
-        if ((float)Screen.width * (float)Screen.height < 750000f)
+        if ((float)Screen.width * Screen.height < 750000f)
         {
             return false;
         }
