@@ -163,7 +163,7 @@ public class SelectionController : MonoBehaviour
         m_selectedCharacter--;
         while (m_selectedCharacter < 0)
         {
-            m_selectedCharacter += 4;
+            m_selectedCharacter += m_names.Length;
         }
         m_charAnimation[m_selectedCharacter].CrossFade(ANIM_FOCUS);
         m_endTransform.Rotate(Vector3.up * 90.0f);
@@ -178,9 +178,9 @@ public class SelectionController : MonoBehaviour
 
         m_charAnimation[m_selectedCharacter].CrossFade(ANIM_UNFOCUS);
         m_selectedCharacter++;
-        while (m_selectedCharacter > 3)
+        while (m_selectedCharacter >= m_names.Length)
         {
-            m_selectedCharacter -= 4;
+            m_selectedCharacter -= m_names.Length;
         }
         m_charAnimation[m_selectedCharacter].CrossFade(ANIM_FOCUS);
         m_endTransform.Rotate(Vector3.up * -90.0f);
